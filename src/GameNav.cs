@@ -101,6 +101,7 @@ public class GameNav : MonoBehaviour {
 				
 				} else if (colObj.transform == moreapps.transform){
 					
+					ChartboostAndroid.showMoreApps ();
 				}
 				
 			}
