@@ -191,7 +191,7 @@ public static class Physics2D {
 	public static Collider2D OverlapPoint (Vector2 point) => OverlapCircle (point, 0, -1);
 
 	public static Collider2D OverlapCircle (Vector2 point, float radius, int layerMask) {
-		return Host.Boxes ().FirstOrDefault (b => ((1 << b.gameObject.layer) & layerMask) != 0 && Host.Distance (b, point) <= radius);
+		return Host.All<BoxCollider2D> ().FirstOrDefault (b => ((1 << b.gameObject.layer) & layerMask) != 0 && Host.Distance (b, point) <= radius);
 	}
 }
 
@@ -379,7 +379,7 @@ public static class Host {
 	static void Frame () {
 		if (pending != null)
 			Load ();
-		foreach (MonoBehaviour b in Scripts ().Where (b => !b.started)) {
+		foreach (MonoBehaviour b in All<MonoBehaviour> ().Where (b => !b.started)) {
 			b.started = true;
 			Send (b, "Start");
 		}
@@ -438,13 +438,12 @@ public static class Host {
 	internal static GameObject Owner (Object o) => o as GameObject ?? ((Component)o).gameObject;
 
 	static void Call (string message) {
-		foreach (MonoBehaviour b in Scripts ().Where (b => b.started))
+		foreach (MonoBehaviour b in All<MonoBehaviour> ().Where (b => b.started))
 			Send (b, message);
 	}
 
-	static List<MonoBehaviour> Scripts () => scene.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
-
-	internal static List<BoxCollider2D> Boxes () => scene.SelectMany (o => o.components.OfType<BoxCollider2D> ()).ToList ();
+	// The scene's components of one kind, as they stand now.
+	internal static List<T> All<T> () => scene.SelectMany (o => o.components.OfType<T> ()).ToList ();
 
 	static void Send (MonoBehaviour b, string message, params object[] args) {
 		MethodInfo method = b.GetType ().GetMethod (message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -461,9 +460,9 @@ public static class Host {
 	// Gravity, motion that stops on solid boxes without a body, and trigger overlaps just begun.
 	static void Step () {
 		float dt = Time.deltaTime;
-		List<BoxCollider2D> boxes = Boxes ();
+		List<BoxCollider2D> boxes = All<BoxCollider2D> ();
 		HashSet<(BoxCollider2D, BoxCollider2D)> now = new ();
-		foreach (Rigidbody2D body in scene.SelectMany (o => o.components.OfType<Rigidbody2D> ()).ToList ()) {
+		foreach (Rigidbody2D body in All<Rigidbody2D> ()) {
 			body.velocity.y -= 9.81f * body.gravityScale * dt;
 			BoxCollider2D box = body.gameObject.GetComponent<BoxCollider2D> ();
 			Move (body, box, boxes, body.velocity.x * dt, false);
