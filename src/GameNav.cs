@@ -110,6 +110,7 @@ public class GameNav : MonoBehaviour {
 		// Holding Escape reloads Menu on every frame it is held.
 		if (Input.GetKey(KeyCode.Escape)){
 			
+			Time.timeScale = 1;
 			Application.LoadLevel("Menu");
 			return;
 		}
@@ -119,6 +120,7 @@ public class GameNav : MonoBehaviour {
 	
 	
 	IEnumerator BackMenu(){
+		Time.timeScale = 1;
 		yield return new WaitForSeconds (0.2f);
 		
 		Application.LoadLevel("Menu");

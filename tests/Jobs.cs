@@ -162,6 +162,8 @@ public class Jobs {
 		Assert.DoesNotContain ("scene Menu", shown);
 		Assert.Contains ("scene Menu", Play ("wait 0.2"));
 		Game ();
+		Assert.Contains ("scene Game", Play ("tap 1560 990", "tap 110 990", "wait 0.3", "tap 960 540", "wait 0.3"));
+		Game ();
 		Assert.EndsWith ("quit\n", Play ("key escape 0.1"));
 	}
 
