@@ -63,14 +63,14 @@ public class GameNav : MonoBehaviour {
 					
 					// Only the two stored strings toggle; any other value leaves volume unchanged.
 					if(PlayerPrefs.GetString("Volume") == "True"){
+						// No click sound when muting, since the listener volume is about to drop
+						// to zero.
 						spriteRendererVolume.sprite = volumeOff;
 						PlayerPrefs.SetString ("Volume", "False");
 						AudioListener.volume = 0;
 					}
 					else if(PlayerPrefs.GetString("Volume") == "False"){
 						
-						// No click sound when muting, since the listener volume is about to drop
-						// to zero.
 						audio.PlayOneShot (buttonSound);
 						spriteRendererVolume.sprite = volumeOn;
 						PlayerPrefs.SetString ("Volume", "True");
