@@ -13,7 +13,7 @@ public class CameraSetup : MonoBehaviour {
 		int pixlesPerUnits = 100; // How many Pixels per Units of the sprite
 
 		float targetaspect = devicewidth / deviceheight;
-		float windowaspect = (float)Screen.width / (float)Screen.height;
+		float windowaspect = (float)Screen.width / Screen.height;
 
 		// Wider screens than 16:9 keep the full 1080-unit height; narrower ones grow the view so
 		// the full width still fits. Example: 4:3 gives 1.778/1.333 = 1.33, so size 5.4 becomes
